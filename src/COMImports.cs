@@ -261,13 +261,13 @@ namespace KNmCetraBD
             {
                 p_data_out = 0;
                 p_txtError = e.Message;
-                return 0;
+                return 1;
             }
             catch (System.TimeoutException e)
             {
                 p_data_out = 0;
                 p_txtError = e.Message;
-                return 0;
+                return 1;
             }
             catch (Exception e) //Errores no controlados
             {
@@ -480,6 +480,8 @@ namespace KNmCetraBD
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+                ((System.ServiceModel.IClientChannel)com).Abort();
             com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmCetraWCF>(valueA, valueB).Channel;      
         }
 

@@ -70,6 +70,10 @@ public class KNmCetraTests : IClassFixture<ServidorFixture>
         string l_error;
         Assert.Equal(1, l_otro.ProgramLogin(new object[] { "", "clave" }, out l_salida, out l_error));
         Assert.Equal("Usuario y clave son obligatorios", l_error);
+
+        // Una falla de comunicacion durante el ingreso no es un ingreso correcto
+        g_servidor.Reinicia();
+        Assert.Equal(1, g_com.ProgramLogin(new object[] { "ana", "clave" }, out l_salida, out l_error));
     }
 
     [Fact]
