@@ -18,8 +18,8 @@ namespace KNmCetraBD
         object g_data_in;
         object g_data_out;
         string g_Txterror;
-        string g_valueA;
-        string g_valueB;
+        string g_servidor;
+        string g_servicio;
         string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
         #region IAppServerOriginal
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
@@ -234,7 +234,7 @@ namespace KNmCetraBD
         #endregion
         void InicializaServer()
         {
-            this.Set_Appserver(g_valueA, g_valueB);
+            this.Set_Appserver(g_servidor, g_servicio);
             if (this.ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
                 throw new COMException(g_Txterror);
         }
@@ -476,13 +476,13 @@ namespace KNmCetraBD
         }
         #endregion
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string pServidor, string pServicio)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_servidor = pServidor;
+            g_servicio = pServicio;
             if (com != null)
                 ((System.ServiceModel.IClientChannel)com).Abort();
-            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmCetraWCF>(valueA, valueB).Channel;      
+            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmCetraWCF>(pServidor, pServicio).Channel;      
         }
 
         void OnChannelFaulted(object sender, EventArgs e)
@@ -581,7 +581,7 @@ namespace KNmCetraBD
     [Guid("61F748F4-9FA0-4504-97A2-C54AD6DF6745")]
     public interface IKNmCetra
     {
-        void Set_Appserver(string valueA,  string valueB);
+        void Set_Appserver(string pServidor,  string pServicio);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(Object pDataIN, out Object pDataOUT);
         DateTime BuscarFechaServidor();
