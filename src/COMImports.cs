@@ -391,8 +391,7 @@ namespace KNmCetraBD
             try
             {
                 Object[] l_object = (Object[])pDataIN;
-                int l_retorno = com.GenerarRMT(l_object);
-                return l_retorno;
+                return com.GenerarRMT(l_object);
             }
             catch (System.ServiceModel.FaultException e) //Errores de negocio
             {
