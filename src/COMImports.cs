@@ -21,7 +21,7 @@ namespace KNmCetraBD
         string g_servidor;
         string g_servicio;
         string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
-        #region IAppServerOriginal
+        #region IAppServer
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
             try
@@ -507,7 +507,7 @@ namespace KNmCetraBD
 
 namespace KNmCetraBD
 {
-    #region Traer proxies de service reference
+    #region Proxies de service reference
 
     namespace ServiceReference
     {
